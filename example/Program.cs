@@ -70,6 +70,11 @@ public static class Program {
 			Box("BackButton", 9 * page - 3, -7, 1);
 			Box("ForwardButton", 9 * page + 3, -7, 1);
 		}
+		// levels 1 to 14 on the first page, 15 to 20 on the next
+		for (int n = 1; scene == 2 && n <= 20; n++) {
+			int k = n > 14 ? n - 15 : n - 1;
+			Box("Level" + n, (n > 14 ? 9 : 0) + 2 * (k % 4) - 3, 6 - 2 * (k / 4), 1).AddComponent<Buttons>().levelNumber = n;
+		}
 		if (scene == 4) {
 			Box("Buy", 0, 4, 1);
 			Box("ShopBack", 0, -4, 1);

@@ -119,6 +119,11 @@ public class Buttons : MonoBehaviour {
 					if (levelBg && PlayerPrefs.GetInt("Full_Version") == 1)
 						Camera.main.transform.position = new Vector3(Camera.main.transform.position.x + 9, 0, -10);
 					break;
+				default:
+					// кнопка уровня открывает свой уровень, если пройден предыдущий
+					if (targetButton == gameObject && levelNumber <= PlayerPrefs.GetInt("OpenedLevels") + 1)
+						Application.LoadLevel(Settings.firstLevelNum + levelNumber - 1);
+					break;
 				}
 			}
 		}

@@ -94,6 +94,20 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void LevelSelectOpensALevelOnceTheOneBeforeIsCleared() {
+		Click("PlayButton", 2);
+		Click("Level2", 2);
+		Click("Level1", 5);
+		Click("Box0", 5);
+		Click("select_level_button", 2);
+		Click("Level2", 6);
+		Player.Load(2);
+		Click("ForwardButton", 2);
+		Assert.Equal(0, Camera.main.transform.position.x);
+		Assert.False(Program.Click("Level15"));
+	}
+
+	[Fact]
 	public void LevelStartShowsItsClicksNumberAndScore() {
 		PlayerPrefs.SetInt("Score", 400);
 		Open(3);
