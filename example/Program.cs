@@ -108,18 +108,17 @@ public static class Program {
 		Settle();
 	}
 
-	// taps the object's spot on the screen, or the button's middle; false when neither is on the screen
+	// taps the first object of that name on the screen, or else the button's middle; false when there is none
 	public static bool Click(string name) {
-		GameObject target = GameObject.Find(name);
 		Rect button;
-		Vector3 point;
-		if (target != null && target.collider != null) point = Camera.main.WorldToScreenPoint(target.transform.position);
-		else if (GUI.buttons.TryGetValue(name, out button)) point = new Vector3(button.x + button.width / 2, Screen.height - button.y - button.height / 2, 0);
-		else return false;
-		if (point.x < 0 || point.x > Screen.width || point.y < 0 || point.y > Screen.height) return false;
-		Player.Tap(point);
-		Settle();
-		return true;
+		Vector3[] points = Player.objects.Where(o => o.name == name && o.collider != null).Select(o => Camera.main.WorldToScreenPoint(o.transform.position)).ToArray();
+		if (GUI.buttons.TryGetValue(name, out button)) points = new[] { new Vector3(button.x + button.width / 2, Screen.height - button.y - button.height / 2, 0) };
+		foreach (Vector3 point in points.Where(p => p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height).Take(1)) {
+			Player.Tap(point);
+			Settle();
+			return true;
+		}
+		return false;
 	}
 
 	static void Status() {

@@ -30,6 +30,10 @@ public class Load : MonoBehaviour {
     }
 
 	void Initialize_OpenIAB() {
+		//результаты магазина, подписываемся до init
+		OpenIABEventManager.billingSupportedEvent += billingSupportedEvent;
+		OpenIABEventManager.queryInventorySucceededEvent += queryInventorySucceededEvent;
+		OpenIABEventManager.purchaseSucceededEvent += purchaseSucceededEvent;
 		string key = "YOUR_GOOGLE_PLAY_PUBLIC_KEY";
 		Options opts = new Options {
 			checkInventoryTimeoutMs = 20000,
@@ -46,6 +50,32 @@ public class Load : MonoBehaviour {
 			
 		OpenIAB.init (opts);	
     }
+
+	void billingSupportedEvent() {
+		OpenIAB.queryInventory();
+	}
+
+	//уже купленная полная версия восстанавливается
+	void queryInventorySucceededEvent(Inventory inventory) {
+		_inventory = inventory;
+		if (_inventory.HasPurchase(FULL_Version)) {
+			PlayerPrefs.SetInt("Full_Version", 1);
+			PlayerPrefs.Save();
+		}
+	}
+
+	//10 нажатий добавляются и расходуются в магазине, чтобы их можно было купить снова
+	void purchaseSucceededEvent(Purchase purchase) {
+		if (purchase.Sku == SKU) {
+			extraClicks = PlayerPrefs.GetInt("Extra Clicks") + 10;
+			PlayerPrefs.SetInt("Extra Clicks", extraClicks);
+			OpenIAB.consumeProduct(purchase);
+		}
+		if (purchase.Sku == FULL_Version) {
+			PlayerPrefs.SetInt("Full_Version", 1);
+		}
+		PlayerPrefs.Save();
+	}
 
 	//GPGS init
 	void initializeGPGS() {

@@ -14,6 +14,10 @@ public class JobTests {
 	public JobTests() {
 		PlayerPrefs.DeleteAll();
 		PlayGamesPlatform.signInFails = false;
+		OpenIAB.paidInventory = null;
+		OpenIABEventManager.billingSupportedEvent = null;
+		OpenIABEventManager.queryInventorySucceededEvent = null;
+		OpenIABEventManager.purchaseSucceededEvent = null;
 		Console.SetOut(output);
 		Program.Start();
 	}
@@ -190,5 +194,45 @@ public class JobTests {
 		Assert.Empty(GUI.drawn);
 		Click("Box1", 6);
 		Assert.Equal(new[] { "buy_clicks_popup" }, GUI.drawn);
+	}
+
+	[Fact]
+	public void PaidFullVersionOpensTheSecondPageAndTheLevelsPastTheFourteenth() {
+		OpenIAB.paidInventory = new Inventory();
+		Player.Load(4);
+		Click("Buy", 4);
+		Assert.Equal(1, PlayerPrefs.GetInt("Full_Version"));
+		Player.Load(2);
+		Click("ForwardButton", 2);
+		Assert.Equal(9, Camera.main.transform.position.x);
+		Click("BackButton", 2);
+		Assert.Equal(0, Camera.main.transform.position.x);
+		Open(17);
+		Click("Box0", 21);
+		Click("next_level_button", 22);
+	}
+
+	[Fact]
+	public void PaidClickPackIsConsumedAndOfferedAtTheNextFailure() {
+		OpenIAB.paidInventory = new Inventory();
+		Open(2);
+		Click("Box0", 6);
+		Click("yes_button", 6);
+		Click("yes_button", 6);
+		Assert.Equal(20, PlayerPrefs.GetInt("Extra Clicks"));
+		Click("no_button", 6);
+		Click("restart_level_button", 6);
+		Click("Box0", 6);
+		Assert.Equal(new[] { "usePop" }, GUI.drawn);
+	}
+
+	[Fact]
+	public void OwnedFullVersionIsRestoredAtStartUp() {
+		OpenIAB.paidInventory = new Inventory();
+		Player.Load(4);
+		Click("Buy", 4);
+		PlayerPrefs.DeleteAll();
+		Program.Start();
+		Assert.Equal(1, PlayerPrefs.GetInt("Full_Version"));
 	}
 }
