@@ -108,7 +108,7 @@ public static class Program {
 		Settle();
 	}
 
-	// taps the first object of that name on the screen, or else the button's middle; false when there is none
+	// taps the middle of the GUI button of that name, or else the first object of that name on the screen; false when there is none
 	public static bool Click(string name) {
 		Rect button;
 		Vector3[] points = Player.objects.Where(o => o.name == name && o.collider != null).Select(o => Camera.main.WorldToScreenPoint(o.transform.position)).ToArray();
