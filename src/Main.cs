@@ -9,7 +9,7 @@ public class Main : MonoBehaviour {
 
 	void Start () {
 		currClicks = GameObject.Find("Clicks_num");
-		currClicks.GetComponent<SpriteRenderer>().sprite = Resources.Load("Img/Font/w" + clicks, typeof(Sprite)) as Sprite;
+		ShowClicks();
 	}
 
 	void Update () {
@@ -18,11 +18,16 @@ public class Main : MonoBehaviour {
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if (Physics.Raycast(ray, out hit, Mathf.Infinity) && hit.transform.gameObject.tag == "MainBlock") {
 				clicks--;
-				currClicks.GetComponent<SpriteRenderer>().sprite = Resources.Load("Img/Font/w" + clicks, typeof(Sprite)) as Sprite;
+				ShowClicks();
 				GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/particle")) as GameObject;
 				go.transform.position = hit.transform.position;
 				go.GetComponent<MoveDown>().enabled = true;
 			}
 		}
+	}
+
+	//спрайт счетчика по оставшимся нажатиям
+	void ShowClicks () {
+		currClicks.GetComponent<SpriteRenderer>().sprite = Resources.Load("Img/Font/w" + clicks, typeof(Sprite)) as Sprite;
 	}
 }
