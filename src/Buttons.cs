@@ -75,12 +75,12 @@ public class Buttons : MonoBehaviour {
 					// нажатие кнопки в опшинсе назад и при этом отслеживать является ли сцена опшинс
 					levelBg = false;
 					// The camera moves back one 9-unit page only if a collider lies within 0.5 of
-					// that spot at z=1.
+					// that spot at z=1; else it returns to the first page.
 					levelBg= Physics.CheckSphere(new Vector3(Camera.main.transform.position.x - 9, Camera.main.transform.position.y, 1), .5f );
 					if (levelBg)
 						Camera.main.transform.position = new Vector3(Camera.main.transform.position.x - 9, 0, -10);
-					
-					Camera.main.transform.position = new Vector3(0, 0, -10);
+					else
+						Camera.main.transform.position = new Vector3(0, 0, -10);
 					break;
 				case "Level_restart":
 					Application.LoadLevel(LevelFinish.currentLevel);

@@ -207,6 +207,12 @@ public class JobTests {
 		Assert.Equal(9, Camera.main.transform.position.x);
 		Click("BackButton", 2);
 		Assert.Equal(0, Camera.main.transform.position.x);
+		// from a third page, BackButton goes back one page
+		new GameObject("Page2").AddComponent<Collider>().transform.position = new Vector3(18, 0, 1);
+		new GameObject("BackButton").AddComponent<Collider>().transform.position = new Vector3(15, -5, 0);
+		Camera.main.transform.position = new Vector3(18, 0, -10);
+		Click("BackButton", 2);
+		Assert.Equal(9, Camera.main.transform.position.x);
 		Open(17);
 		Click("Box0", 21);
 		Click("next_level_button", 22);
