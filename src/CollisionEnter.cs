@@ -27,7 +27,7 @@ public class CollisionEnter : MonoBehaviour {
 		int HP = GetComponent<BlockStats> ().HP-1;
 		//если 0 тогда взрыв
 		if (HP == 0) {
-						Exploiding2 ();
+						Explode ();
 		} else {
 						//здоровье минус 1 и если одно тогда ренедрим дерево и меняем текстуру
 						GetComponent<BlockStats> ().HP--;
@@ -52,7 +52,7 @@ public class CollisionEnter : MonoBehaviour {
 		coll.gameObject.renderer.enabled=false;
 
 	}
-	void Exploiding2()//взрыв для 1 коробки
+	void Explode()//взрыв для 1 коробки
 	{
 		              
 		// Destroy is deferred to the end of the frame, so block.transform can still be read below.
