@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using OnePF;
 using UnityEngine;
 
@@ -24,7 +23,6 @@ public class LevelFinish : MonoBehaviour {
     int score;
 
     bool canShowLastLevelMenu = false, canShowGameOverMenu = false, canShowWinsMenu = false, canShowExtraClicksMenu = false, canShowExtraClicksBuyMenu = false;
-	static Dictionary<string, int> fd;
 
 	void Start() { 
 		btnStyle = new GUIStyle();
