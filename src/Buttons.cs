@@ -106,7 +106,7 @@ public class Buttons : MonoBehaviour {
 					//если нажали кнопку покупка
 				case "Buy":
 					//покупка void purchaseProduct(string sku, string developerPublicKey)
-					OpenIAB.purchaseProduct ("full_version_no_ads", string.Empty);
+					OpenIAB.purchaseProduct (Load.FULL_Version, string.Empty);
 					break;
 				case "ShopBack":
 					Application.LoadLevel(1);

@@ -273,7 +273,7 @@ public class LevelFinish : MonoBehaviour {
 
 		    if (GUI.Button(new Rect(Screen.width / 4.4f, Screen.height / 2.9f, Screen.width / 4, Screen.height / 10), yesButton, btnStyle)) {
                 // The popup stays open after starting the purchase. Nothing here adds clicks.
-                OpenIAB.purchaseProduct ("10_click_pack", string.Empty);
+                OpenIAB.purchaseProduct (Load.SKU, string.Empty);
 		    }
 
 		    if (GUI.Button(new Rect(Screen.width / 1.9f, Screen.height / 2.9f, Screen.width / 4, Screen.height / 10), noButton, btnStyle)) {
