@@ -23,10 +23,9 @@ public class CollisionEnter : MonoBehaviour {
     // если мяч с коробками
 	void OnCollisionEnter(Collision coll)
 	{  // здоровье на 1 меньше
-		// This local holds the post-hit value, so a block with HP 1 explodes on its first hit.
-		int HP = GetComponent<BlockStats> ().HP-1;
+		// A block with HP 1 explodes on its first hit.
 		//если 0 тогда взрыв
-		if (HP == 0) {
+		if (GetComponent<BlockStats> ().HP-1 == 0) {
 						Explode ();
 		} else {
 						//здоровье минус 1 и если одно тогда ренедрим дерево и меняем текстуру
@@ -56,7 +55,7 @@ public class CollisionEnter : MonoBehaviour {
 	{
 		              
 		// Destroy is deferred to the end of the frame, so block.transform can still be read below.
-		GameObject block = GameObject.Find(transform.gameObject.name);
+		GameObject block = GameObject.Find(gameObject.name);
 					Destroy(block);
 		// Four particles each enable one mover script and rotate to face that direction.
 		GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/particle")) as GameObject;
